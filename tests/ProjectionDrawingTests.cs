@@ -6,13 +6,13 @@ using UnityEngine.UI;
 using Xunit;
 
 // Cada teste parte de uma cena nova, montada como o exemplo a monta
-public class JobsTests {
+public class ProjectionDrawingTests {
     const string FrontText = "Projeção Ortogonal \nFrontal (Eixo Z)";
     const string PerspText = "Projeção Perspectiva\n(Giro Livre)";
     readonly InGameManager g;
     readonly GameObject[] viewButtons, cameras;
 
-    public JobsTests() {
+    public ProjectionDrawingTests() {
         Player.BuildScene();
         Scene.Frame(Player.Step);
         g = Player.inGame;
